@@ -524,6 +524,29 @@ public class GUI_Main : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Hands the finished run to the result screen and merges it into the stage's record (score is
+	/// the distance run; clear outside mode 13). bNewRecord tells whether the record changed.
+	/// </summary>
+	public virtual void Set_ResultData(int nStar, int nKey, int Score, bool bInfinityUnlock)
+	{
+		var StageData = (GameValueModify.ThemaSelectState == 0) ? GameValueModify.Thema1_StageData : GameValueModify.Thema2_StageData;
+		
+		nStarNum = nStar;
+		rewardKeyNum = nKey;
+		lastProgressTime = gameProgressTime;
+		bInfinity_UnlockMassage = bInfinityUnlock;
+		
+		curr_ProcessIdx = 0;
+		currAniTimeLeft = 0;
+		currStarFrameIdx = 0;
+		currKeyGainNum = 0;
+		NewRecordFrameNb = 0;
+		ScoreRandomAniTime = 0;
+		
+		bNewRecord = GameStageData_CheckSave(StageData[GameValueModify.GameModeState - 1], nStar, Score, gameProgressTime, GameValueModify.GameModeState != 13);
+	}
+	
+	/// <summary>
 	/// Steps the result-screen walk. OnGUI calls it once per repaint in state 7 outside mode 13.
 	/// </summary>
 	public virtual void Result_MainCharProc()

@@ -61,6 +61,7 @@ public class LibGraphics
 				this.gid[nEmpty] = new LibGraphics.GID();
 				this.gid[nEmpty].strRes = strFileName;
 				this.gid[nEmpty].img = new Texture[nCount];
+				this.gid[nEmpty].nTotalImage = nCount;
 				for (i = 0; i < nCount; i++)
 				{
 					// The textures of a group are resources named by the base name plus an index,
