@@ -1233,6 +1233,7 @@ public class GUI_Main : MonoBehaviour {
 				if(GameValueModify.GameModeState == 13)
 				{
 					//무한
+					curr_ProcessIdx++;
 				}
 				else
 				{

@@ -1019,7 +1019,7 @@ public class LibGraphics
 		}
 		if (bOnlyScreen)
 		{
-			if (btnX >= 0 && btnX + btnW <= Screen.width && btnY >= 0 && btnY <= Screen.height + btnY)
+			if (btnX >= 0 && btnX + btnW <= Screen.width && btnY >= 0 && btnY + btnH <= Screen.height)
 			{
 				// The press state is read from the slot this button is about to take. Buttons must
 				// therefore be drawn in the same order each frame, after resetButton, or a press
@@ -1256,7 +1256,7 @@ public class LibGraphics
 					this.nVelocityX = 0;
 				}
 			}
-			else if (this.bScrollHold)
+			else if (this.bScrollHold && !this.bScroll)
 			{
 				// When the scroll settles, the menu with the largest visible length on screen is
 				// chosen, and the earliest one wins ties. The view then eases so that menu sits at

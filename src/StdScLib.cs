@@ -545,7 +545,7 @@ public class StdScLib : MonoBehaviour
 		nCol = data.fsReadIntJ();
 	
 		if(nRowIdx >= nRow)						ReturnValue = -2;
-		else if(nColIdx >= nCol)				ReturnValue = -2;
+		else if(nColIdx + 1 >= nCol)			ReturnValue = -2;
 		else
 		{	
 			data.nLoadFilePos = data.nLoadFilePos + (nRowIdx * nCol * 5);

@@ -114,8 +114,6 @@ public class gameMain : MonoBehaviour
 		
 		guiMain.gameProgressTime = 0;
 		guiMain.timeTrialValue = 0;
-		guiMain.gameOverFadeState = 0;
-		guiMain.bGameOverAniCheck = false;
 		guiMain.mainCharSequenceNum = 0;
 		
 		GameObject.Find("Ghost").GetComponent<Ghost_Proc>().Ghost_Reset();
@@ -214,6 +212,9 @@ public class gameMain : MonoBehaviour
 		else if(GameValueModify.GameModeState == 13) Stage_Result(false);
 		else
 		{
+			// Set here, not in Retry: a retry from the game over screen runs its fade step after Retry.
+			guiMain.gameOverFadeState = 0;
+			guiMain.bGameOverAniCheck = false;
 			guiMain.gameOverType = 0;
 			soundManager.Play_Effect(26);
 			GameValueModify.GamePlayState = 6;
