@@ -840,6 +840,12 @@ public class LibGraphics
 		}
 		string strNum = nNum.ToString();
 		int nLen = strNum.Length;
+		// Only the first decimal is drawn, so the width counts the glyphs up to it.
+		int nPoint = strNum.IndexOf('.');
+		if (nPoint >= 0 && nPoint + 2 < nLen)
+		{
+			nLen = nPoint + 2;
+		}
 		x += w / 2;
 		y += h / 2;
 		int nTotalW = nLen * w;

@@ -436,7 +436,7 @@ public class StdScLib : MonoBehaviour
 	
 		// An out-of-range index is only logged; the walk below still runs and reads wherever it
 		// lands.
-		if(nRowIdx > (nRow-1) || nColIdx > (nCol-1))		Debug.Log (" Get_FileString_UTF8 - Row & Col OverFlow ");
+		if(nRowIdx > (nRow-1) || nColIdx + 1 > (nCol-1))		Debug.Log (" Get_FileString_UTF8 - Row & Col OverFlow ");
 	
 		// Whole rows are skipped one at a time because cell sizes vary. With nCol 3 and payloads
 		// of 4 and 6 bytes, row 0 takes 5 + (5+4) + (5+6) = 25 bytes.
@@ -490,7 +490,7 @@ public class StdScLib : MonoBehaviour
 		nRow = data.fsReadIntJ();
 		nCol = data.fsReadIntJ();		
 	
-		if(nRowIdx > (nRow-1) || nColIdx > (nCol-1))
+		if(nRowIdx > (nRow-1) || nColIdx + 1 > (nCol-1))
 			Debug.Log (" Get_FileString - Row & Col OverFlow ");
 		
 		for(i=0; i< nRowIdx; ++i)

@@ -97,6 +97,7 @@ public class gameMain : MonoBehaviour
 	
 	public virtual void Retry()
 	{
+		Run_End();
 		progressTotalLen = 0;
 		GhostCurrProgressLen = -GHOST_START_GAP;
 		GhostCharLenGap = GHOST_START_GAP;
@@ -104,7 +105,6 @@ public class gameMain : MonoBehaviour
 		CheckPointCurrIdx = 0;
 		CheckPointStartLen = 0;
 		infinityCaseHeroLen = 0;
-		itemUseNum = 0;
 		TouchDragType = 0;
 		Tutorial_Case = 0;
 		Tutorial_OrderState = 0;
@@ -243,7 +243,6 @@ public class gameMain : MonoBehaviour
 			StageData[GameValueModify.GameModeState].bUnLock = true;
 		}
 		guiMain.Set_ResultData(nStar, nStar, (int)progressTotalLen, bInfinityUnlock);
-		StdScLib.GameDataSave();
 		
 		soundManager.AllStop();
 		soundManager.Play_Bgm(1);
@@ -251,9 +250,14 @@ public class gameMain : MonoBehaviour
 		Run_End();
 	}
 	
+	/// <summary>
+	/// Counts the run's used items once and saves both files, so the emptied slots stay empty.
+	/// </summary>
 	public virtual void Run_End()
 	{
 		GameValueModify.OTD_Achieve.nItemUse += itemUseNum;
+		itemUseNum = 0;
+		StdScLib.GameDataSave();
 		StdScLib.Achive_DataSave();
 	}
 	
@@ -358,7 +362,7 @@ public class gameMain : MonoBehaviour
 	
 	public virtual void MainMenuGOGO()
 	{
-		StdScLib.GameDataSave();
+		Run_End();
 		Application.LoadLevel("MainMenu");
 	}
 }

@@ -429,6 +429,28 @@ public class GameMainTests
 	}
 	
 	[Fact]
+	public void Items_used_are_counted_once_however_the_run_ends_and_emptied_slots_are_saved()
+	{
+		gameMain game = Play(1);
+		GameValueModify.MyCostData.ItemSlot = new[] { 0, 0, 1, 1, 0, 0 };
+		Stage.Tap(270, 908);
+		Stage.Tap(588, 52);
+		Stage.Tap(320, 472);
+		Stage.WaitState(4);
+		Stage.Wait(31);
+		Stage.Tap(369, 908);
+		
+		Catch(game);
+		Stage.Wait(40);
+		Stage.Tap(320, 232);
+		
+		GameSave saved = new GameSave();
+		Assert.Equal(2, saved.achieveData.nItemUse);
+		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, saved.myData.saveData.ItemSlot);
+		Assert.Equal(1, GameValueModify.GamePlayState);
+	}
+	
+	[Fact]
 	public void Endless_result_rolls_the_time_and_shows_the_new_record()
 	{
 		gameMain game = Play(13);

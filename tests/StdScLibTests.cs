@@ -189,6 +189,23 @@ public class StdScLibTests
 		Assert.Equal(-2, StdScLib.Get_FilePosData_FirstNoSkip(row, cell, items));
 	}
 	
+	[Theory]
+	[InlineData(false, " Get_FileString - Row & Col OverFlow ")]
+	[InlineData(true, " Get_FileString_UTF8 - Row & Col OverFlow ")]
+	public void String_cells_past_the_last_column_log_the_overflow(bool utf8, string overflow)
+	{
+		Stage.Fresh();
+		LibFile strings = new LibFile { fileData = Table(new[] { "", "key", "ghost" }, new[] { "", "", "" }) };
+		
+		for(int col = 1; col <= 2; ++col)
+		{
+			if(utf8) StdScLib.Get_FileString_UTF8(0, col, strings);
+			else StdScLib.Get_FileString(0, col, strings);
+		}
+		
+		Assert.Equal(new[] { overflow }, Stage.Log);
+	}
+	
 	[Fact]
 	public void LibFile_reads_little_endian_short_and_int_big_endian_intJ_and_unsigned_bytes_moving_on()
 	{
