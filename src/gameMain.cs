@@ -97,7 +97,8 @@ public class gameMain : MonoBehaviour
 	
 	public virtual void Retry()
 	{
-		Run_End();
+		// A run that used items ends here when it is retried; Start's first call has none to save.
+		if(itemUseNum > 0) Run_End();
 		progressTotalLen = 0;
 		GhostCurrProgressLen = -GHOST_START_GAP;
 		GhostCharLenGap = GHOST_START_GAP;
