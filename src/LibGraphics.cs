@@ -45,7 +45,7 @@ public class LibGraphics
 		int i;
 		// Loading a name that is already present is refused, so each resource name holds at most
 		// one slot.
-		if (this.getGIDIdx(strFileName) != 0)
+		if (this.getGIDIdx(strFileName) != -1)
 		{
 			MonoBehaviour.print(" ERROR!!!!!!! loadGID ---->  GID loaded!! !!!!! ");
 		}
@@ -82,7 +82,7 @@ public class LibGraphics
 				return i;
 			}
 		}
-		return 0;
+		return -1;
 	}
 
 	public virtual int findEmptyGID()
@@ -838,7 +838,7 @@ public class LibGraphics
 		{
 			nNum = -nNum;
 		}
-		string strNum = nNum.ToString();
+		string strNum = nNum.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		int nLen = strNum.Length;
 		// Only the first decimal is drawn, so the width counts the glyphs up to it.
 		int nPoint = strNum.IndexOf('.');

@@ -674,6 +674,10 @@ public class touchEvent:MonoBehaviour
 		if(fc == 0) 		touchReset ();		
 		else
 		{
+	        // A finger released last frame is no longer among the touches, so its release is
+	        // cleared here.
+	        for (i=0; i < 2; ++i)
+	            if (Common.nTouchState[i] == 3)		Common.nTouchState[i] = 0;
 	        for (i=0; i < fc; ++i)
 			{
 	            touch = Input.GetTouch (i);
