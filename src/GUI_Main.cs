@@ -676,11 +676,11 @@ public class GUI_Main : MonoBehaviour {
 		var spriteHeight = 274;
 		var ghostMaxGap = spriteWidth - 130;
 		
-		var endStopLeftPosY = (int)spriteHeight;
+		var endStopLeftPosY = spriteHeight;
 		
 		// Each sprite starts centred half its width beyond the side edge and half its height below
 		// the bottom. All of this math is integer.
-		var startPosX = (int)-spriteWidth/2;
+		var startPosX = -spriteWidth/2;
 		var startPosY = (int)(StdScLib.grp.height + (spriteHeight/2));
 		var startRightPosX = (int)(StdScLib.grp.width + (spriteWidth/2.0f));
 		var startRightPosY = (int)(StdScLib.grp.height + (spriteHeight/2));
@@ -1773,8 +1773,8 @@ public class GUI_Main : MonoBehaviour {
 		//백그라운드.
 		StdScLib.grp.drawAniOneFrame(aniData,40,ghostMoveChartPosY,42,0);
 		//주인공.
-		ghostMoveChartBasePosY = (int)(ghostMoveChartBottomPos - 53 - ghostMoveChartHeight2);
-		ghostMoveChartGhsPosY = (int)(ghostMoveChartBottomPos - 53 - ghostMoveChartHeight3);
+		ghostMoveChartBasePosY = ghostMoveChartBottomPos - 53 - ghostMoveChartHeight2;
+		ghostMoveChartGhsPosY = ghostMoveChartBottomPos - 53 - ghostMoveChartHeight3;
 		StdScLib.grp.drawAniOneFrame(aniData,40,ghostMoveChartBasePosY,42,1);	//주인공
 		
 		//아이템 효과 표시부.

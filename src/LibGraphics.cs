@@ -11,8 +11,8 @@ public class LibGraphics
 		this.height = h;
 		// The ratios map logical units to pixels; a 960-wide layout on a 1920-pixel screen gives a
 		// ratio of 2.
-		this.wRatio = (float)Screen.width / this.width;
-		this.hRatio = (float)Screen.height / this.height;
+		this.wRatio = Screen.width / this.width;
+		this.hRatio = Screen.height / this.height;
 		this.gid = new LibGraphics.GID[this.MAX_GID];
 		for (i = 0; i < this.gid.Length; i++)
 		{
@@ -109,7 +109,7 @@ public class LibGraphics
 		{
 			return;
 		}
-		GUI.DrawTexture(new Rect((float)x, (float)y, (float)this.img[idx].width, (float)this.img[idx].height), this.img[idx]);
+		GUI.DrawTexture(new Rect(x, y, this.img[idx].width, this.img[idx].height), this.img[idx]);
 	}
 
 	public virtual LibGraphics.ANIMATIONINFO loadAniData(string strFileName)
@@ -135,35 +135,35 @@ public class LibGraphics
 		aniInfo.nTotalImageGroup = 0;
 		// The file is read strictly in this order: four header bytes, animation count, animations,
 		// effect count, then effects. Changing any read size moves every later field.
-		aniInfo.ani = new LibGraphics.ONEANIMATIONINFO[(int)aniInfo.nTotalAniData];
-		for (i = 0; i < (int)aniInfo.nTotalAniData; i++)
+		aniInfo.ani = new LibGraphics.ONEANIMATIONINFO[aniInfo.nTotalAniData];
+		for (i = 0; i < aniInfo.nTotalAniData; i++)
 		{
 			aniInfo.ani[i] = new LibGraphics.ONEANIMATIONINFO();
 			aniInfo.ani[i].nOption = (byte)libFile.fsReadUByte();
 			aniInfo.ani[i].nTotalFrame = (byte)libFile.fsReadUByte();
 			if (aniInfo.ani[i].nTotalFrame != 0)
 			{
-				aniInfo.ani[i].frame = new LibGraphics.FRAMEINFO[(int)aniInfo.ani[i].nTotalFrame];
-				for (j = 0; j < (int)aniInfo.ani[i].nTotalFrame; j++)
+				aniInfo.ani[i].frame = new LibGraphics.FRAMEINFO[aniInfo.ani[i].nTotalFrame];
+				for (j = 0; j < aniInfo.ani[i].nTotalFrame; j++)
 				{
 					aniInfo.ani[i].frame[j] = new LibGraphics.FRAMEINFO();
 					aniInfo.ani[i].frame[j].nTotalObj = (byte)libFile.fsReadUByte();
 					if (aniInfo.ani[i].frame[j].nTotalObj != 0)
 					{
-						aniInfo.ani[i].frame[j].obj = new LibGraphics.OBJINFO[(int)aniInfo.ani[i].frame[j].nTotalObj];
-						for (k = 0; k < (int)aniInfo.ani[i].frame[j].nTotalObj; k++)
+						aniInfo.ani[i].frame[j].obj = new LibGraphics.OBJINFO[aniInfo.ani[i].frame[j].nTotalObj];
+						for (k = 0; k < aniInfo.ani[i].frame[j].nTotalObj; k++)
 						{
 							aniInfo.ani[i].frame[j].obj[k] = new LibGraphics.OBJINFO();
-							aniInfo.ani[i].frame[j].obj[k].x = (short)libFile.fsReadShort();
-							aniInfo.ani[i].frame[j].obj[k].y = (short)libFile.fsReadShort();
-							aniInfo.ani[i].frame[j].obj[k].nImageGroupIdx = (short)libFile.fsReadShort();
-							aniInfo.ani[i].frame[j].obj[k].nImageNum = (short)libFile.fsReadShort();
+							aniInfo.ani[i].frame[j].obj[k].x = libFile.fsReadShort();
+							aniInfo.ani[i].frame[j].obj[k].y = libFile.fsReadShort();
+							aniInfo.ani[i].frame[j].obj[k].nImageGroupIdx = libFile.fsReadShort();
+							aniInfo.ani[i].frame[j].obj[k].nImageNum = libFile.fsReadShort();
 							// The stored type is one higher than the value compared while drawing.
 							// After the subtraction, 221 becomes 220 (DRAW_IMG_ROW) and 255
 							// becomes 254 (DRAW_IMG). A stored 0 wraps to 255 and matches neither,
 							// so that object is skipped.
 							aniInfo.ani[i].frame[j].obj[k].nType = (byte)(libFile.fsReadUByte() - 1);
-							aniInfo.ani[i].frame[j].obj[k].nInfoNum = (short)libFile.fsReadShort();
+							aniInfo.ani[i].frame[j].obj[k].nInfoNum = libFile.fsReadShort();
 						}
 						// The ten option bytes and the area list exist in the stream only for
 						// frames with at least one object. A frame with no objects is followed
@@ -175,14 +175,14 @@ public class LibGraphics
 						aniInfo.ani[i].frame[j].nTotalAreaInfo = (byte)libFile.fsReadUByte();
 						if (aniInfo.ani[i].frame[j].nTotalAreaInfo != 0)
 						{
-							aniInfo.ani[i].frame[j].areaInfo = new LibGraphics.AREAINFO[(int)aniInfo.ani[i].frame[j].nTotalAreaInfo];
-							for (k = 0; k < (int)aniInfo.ani[i].frame[j].nTotalAreaInfo; k++)
+							aniInfo.ani[i].frame[j].areaInfo = new LibGraphics.AREAINFO[aniInfo.ani[i].frame[j].nTotalAreaInfo];
+							for (k = 0; k < aniInfo.ani[i].frame[j].nTotalAreaInfo; k++)
 							{
 								aniInfo.ani[i].frame[j].areaInfo[k] = new LibGraphics.AREAINFO();
-								aniInfo.ani[i].frame[j].areaInfo[k].x = (short)libFile.fsReadShort();
-								aniInfo.ani[i].frame[j].areaInfo[k].y = (short)libFile.fsReadShort();
-								aniInfo.ani[i].frame[j].areaInfo[k].dx = (short)libFile.fsReadShort();
-								aniInfo.ani[i].frame[j].areaInfo[k].dy = (short)libFile.fsReadShort();
+								aniInfo.ani[i].frame[j].areaInfo[k].x = libFile.fsReadShort();
+								aniInfo.ani[i].frame[j].areaInfo[k].y = libFile.fsReadShort();
+								aniInfo.ani[i].frame[j].areaInfo[k].dx = libFile.fsReadShort();
+								aniInfo.ani[i].frame[j].areaInfo[k].dy = libFile.fsReadShort();
 								aniInfo.ani[i].frame[j].areaInfo[k].nType = (byte)libFile.fsReadUByte();
 							}
 						}
@@ -190,11 +190,11 @@ public class LibGraphics
 				}
 			}
 		}
-		aniInfo.nTotalEffect = (short)libFile.fsReadShort();
+		aniInfo.nTotalEffect = libFile.fsReadShort();
 		if (aniInfo.nTotalEffect != 0)
 		{
-			aniInfo.effect = new LibGraphics.EFFECTINFO[(int)aniInfo.nTotalEffect];
-			for (i = 0; i < (int)aniInfo.nTotalEffect; i++)
+			aniInfo.effect = new LibGraphics.EFFECTINFO[aniInfo.nTotalEffect];
+			for (i = 0; i < aniInfo.nTotalEffect; i++)
 			{
 				// One 32-bit word packs a whole effect. Bits 31-30 are the flip mode and bits
 				// 29-28 the size mode. Bits 27-22 are the size grade and bits 21-17 the rotate
@@ -231,22 +231,22 @@ public class LibGraphics
 		int i = 0;
 		int j = 0;
 		int k = 0;
-		for (i = 0; i < (int)anis.nTotalAniData; i++)
+		for (i = 0; i < anis.nTotalAniData; i++)
 		{
 			if (anis.ani[i].nTotalFrame != 0)
 			{
-				for (j = 0; j < (int)anis.ani[i].nTotalFrame; j++)
+				for (j = 0; j < anis.ani[i].nTotalFrame; j++)
 				{
 					if (anis.ani[i].frame[j].nTotalObj != 0)
 					{
-						for (k = 0; k < (int)anis.ani[i].frame[j].nTotalObj; k++)
+						for (k = 0; k < anis.ani[i].frame[j].nTotalObj; k++)
 						{
 							anis.ani[i].frame[j].obj[k] = null;
 						}
 						anis.ani[i].frame[j].nOption = null;
 						if (anis.ani[i].frame[j].nTotalAreaInfo != 0)
 						{
-							for (k = 0; k < (int)anis.ani[i].frame[j].nTotalAreaInfo; k++)
+							for (k = 0; k < anis.ani[i].frame[j].nTotalAreaInfo; k++)
 							{
 								anis.ani[i].frame[j].areaInfo[k] = null;
 							}
@@ -324,15 +324,15 @@ public class LibGraphics
 		{
 			// Expand grows by 20% per grade and reduce shrinks by 10% per grade. Grade 3 gives
 			// 1.6x or 0.7x, and a reduce grade of 10 gives zero size.
-			fScale = 1f + (float)eff.nEffGrade[1] * 0.2f;
-			imgW = (int)((float)imgW * fScale);
-			imgH = (int)((float)imgH * fScale);
+			fScale = 1f + eff.nEffGrade[1] * 0.2f;
+			imgW = (int)(imgW * fScale);
+			imgH = (int)(imgH * fScale);
 		}
 		else if (nSize == 2)
 		{
-			fScale = 1f - (float)eff.nEffGrade[1] * 0.1f;
-			imgW = (int)((float)imgW * fScale);
-			imgH = (int)((float)imgH * fScale);
+			fScale = 1f - eff.nEffGrade[1] * 0.1f;
+			imgW = (int)(imgW * fScale);
+			imgH = (int)(imgH * fScale);
 		}
 		int nAlpha = eff.nEff[4];
 		// Alpha mode 0 forces full opacity. Mode 1 gives 1 - grade*0.1, so grade 4 gives 0.6, and
@@ -345,7 +345,7 @@ public class LibGraphics
 		}
 		else if (nAlpha == 1)
 		{
-			float fAlpha = 1f - (float)eff.nEffGrade[4] * 0.1f;
+			float fAlpha = 1f - eff.nEffGrade[4] * 0.1f;
 			Color color2 = GUI.color;
 			color2.a = fAlpha;
 			GUI.color = color2;
@@ -353,7 +353,7 @@ public class LibGraphics
 		// All drawing uses logical coordinates in the width/height set in initGraphics. This
 		// matrix stretches them to the real screen.
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
-		GUI.DrawTexture(new Rect((float)x, (float)y, (float)imgW, (float)imgH), this.gid[nGroupIdx].img[nImgIdx]);
+		GUI.DrawTexture(new Rect(x, y, imgW, imgH), this.gid[nGroupIdx].img[nImgIdx]);
 		int nAlphaAfter = eff.nEff[4];
 		if (nAlphaAfter == 1)
 		{
@@ -376,7 +376,7 @@ public class LibGraphics
 		int width = this.gid[nGroupIdx].img[nImgIdx].width;
 		int height = this.gid[nGroupIdx].img[nImgIdx].height;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
-		GUI.DrawTexture(new Rect((float)x, (float)y, (float)width, (float)height), this.gid[nGroupIdx].img[nImgIdx]);
+		GUI.DrawTexture(new Rect(x, y, width, height), this.gid[nGroupIdx].img[nImgIdx]);
 	}
 
 	public virtual void drawImage(int idx, int x, int y, LibGraphics.EFFECTINFO eff)
@@ -409,18 +409,18 @@ public class LibGraphics
 		int nSize = eff.nEff[1];
 		if (nSize == 1)
 		{
-			fScale = 1f + (float)eff.nEffGrade[1] * 0.2f;
-			imgW = (int)((float)imgW * fScale);
-			imgH = (int)((float)imgH * fScale);
+			fScale = 1f + eff.nEffGrade[1] * 0.2f;
+			imgW = (int)(imgW * fScale);
+			imgH = (int)(imgH * fScale);
 		}
 		else if (nSize == 2)
 		{
-			fScale = 1f - (float)eff.nEffGrade[1] * 0.1f;
-			imgW = (int)((float)imgW * fScale);
-			imgH = (int)((float)imgH * fScale);
+			fScale = 1f - eff.nEffGrade[1] * 0.1f;
+			imgW = (int)(imgW * fScale);
+			imgH = (int)(imgH * fScale);
 		}
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
-		GUI.DrawTexture(new Rect((float)x, (float)y, (float)imgW, (float)imgH), this.img[idx]);
+		GUI.DrawTexture(new Rect(x, y, imgW, imgH), this.img[idx]);
 	}
 
 	public virtual void drawClip_ImageGID(int nGroupIdx, int nImgIdx, int x, int y, LibGraphics.EFFECTINFO eff, int dir, int rate)
@@ -470,21 +470,21 @@ public class LibGraphics
 		int nSize = eff.nEff[1];
 		if (nSize == 1)
 		{
-			fScale = 1f + (float)eff.nEffGrade[1] * 0.2f;
-			imgW = (int)((float)imgW * fScale);
-			imgH = (int)((float)imgH * fScale);
+			fScale = 1f + eff.nEffGrade[1] * 0.2f;
+			imgW = (int)(imgW * fScale);
+			imgH = (int)(imgH * fScale);
 		}
 		else if (nSize == 2)
 		{
-			fScale = 1f - (float)eff.nEffGrade[1] * 0.1f;
-			imgW = (int)((float)imgW * fScale);
-			imgH = (int)((float)imgH * fScale);
+			fScale = 1f - eff.nEffGrade[1] * 0.1f;
+			imgW = (int)(imgW * fScale);
+			imgH = (int)(imgH * fScale);
 		}
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
 		// The outer group places the image and the inner group is the visible window. The texture
 		// is then drawn offset inside the window so the kept part lines up with the unclipped
 		// image.
-		GUI.BeginGroup(new Rect((float)x, (float)y, (float)imgW, (float)imgH));
+		GUI.BeginGroup(new Rect(x, y, imgW, imgH));
 		if (dir == 0)
 		{
 			nLen = imgW * rate / 100;
@@ -527,8 +527,8 @@ public class LibGraphics
 			drawX = 0;
 			drawY = -imgH + nLen;
 		}
-		GUI.BeginGroup(new Rect((float)clipX, (float)clipY, (float)clipW, (float)clipH));
-		GUI.DrawTexture(new Rect((float)drawX, (float)drawY, (float)imgW, (float)imgH), this.gid[nGroupIdx].img[nImgIdx]);
+		GUI.BeginGroup(new Rect(clipX, clipY, clipW, clipH));
+		GUI.DrawTexture(new Rect(drawX, drawY, imgW, imgH), this.gid[nGroupIdx].img[nImgIdx]);
 		GUI.EndGroup();
 		GUI.EndGroup();
 	}
@@ -557,7 +557,7 @@ public class LibGraphics
 		int width = this.gid[nGroupIdx].img[nImgIdx].width;
 		int height = this.gid[nGroupIdx].img[nImgIdx].height;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
-		GUI.BeginGroup(new Rect((float)x, (float)y, (float)width, (float)height));
+		GUI.BeginGroup(new Rect(x, y, width, height));
 		if (dir == 0)
 		{
 			nLen = width * rate / 100;
@@ -598,8 +598,8 @@ public class LibGraphics
 			drawX = 0;
 			drawY = -height + nLen;
 		}
-		GUI.BeginGroup(new Rect((float)clipX, (float)clipY, (float)clipW, (float)clipH));
-		GUI.DrawTexture(new Rect((float)drawX, (float)drawY, (float)width, (float)height), this.gid[nGroupIdx].img[nImgIdx]);
+		GUI.BeginGroup(new Rect(clipX, clipY, clipW, clipH));
+		GUI.DrawTexture(new Rect(drawX, drawY, width, height), this.gid[nGroupIdx].img[nImgIdx]);
 		GUI.EndGroup();
 		GUI.EndGroup();
 	}
@@ -614,20 +614,20 @@ public class LibGraphics
 		{
 			return;
 		}
-		for (int i = 0; i < (int)anis.ani[nAniNum].frame[nFrame].nTotalObj; i++)
+		for (int i = 0; i < anis.ani[nAniNum].frame[nFrame].nTotalObj; i++)
 		{
 			int objX = x + anis.ani[nAniNum].frame[nFrame].obj[i].x;
 			int objY = y + anis.ani[nAniNum].frame[nFrame].obj[i].y;
-			int nType = (int)anis.ani[nAniNum].frame[nFrame].obj[i].nType;
+			int nType = anis.ani[nAniNum].frame[nFrame].obj[i].nType;
 			// Plain image objects draw unmodified, and effect image objects draw with the effect
 			// selected by nInfoNum. Other object types are not drawn.
 			if (nType == 220)
 			{
-				this.drawClip_ImageGID(anis.nGroupIdx[(int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], (int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, dir, rate);
+				this.drawClip_ImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, dir, rate);
 			}
 			else if (nType == 254)
 			{
-				this.drawClip_ImageGID(anis.nGroupIdx[(int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], (int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, anis.effect[(int)anis.ani[nAniNum].frame[nFrame].obj[i].nInfoNum], dir, rate);
+				this.drawClip_ImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, anis.effect[anis.ani[nAniNum].frame[nFrame].obj[i].nInfoNum], dir, rate);
 			}
 		}
 	}
@@ -642,18 +642,18 @@ public class LibGraphics
 		{
 			return;
 		}
-		for (int i = 0; i < (int)anis.ani[nAniNum].frame[nFrame].nTotalObj; i++)
+		for (int i = 0; i < anis.ani[nAniNum].frame[nFrame].nTotalObj; i++)
 		{
 			int objX = x + anis.ani[nAniNum].frame[nFrame].obj[i].x;
 			int objY = y + anis.ani[nAniNum].frame[nFrame].obj[i].y;
-			int nType = (int)anis.ani[nAniNum].frame[nFrame].obj[i].nType;
+			int nType = anis.ani[nAniNum].frame[nFrame].obj[i].nType;
 			if (nType == 220)
 			{
-				this.drawImageGID(anis.nGroupIdx[(int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], (int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY);
+				this.drawImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY);
 			}
 			else if (nType == 254)
 			{
-				this.drawImageGID(anis.nGroupIdx[(int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], (int)anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, anis.effect[(int)anis.ani[nAniNum].frame[nFrame].obj[i].nInfoNum]);
+				this.drawImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, anis.effect[anis.ani[nAniNum].frame[nFrame].obj[i].nInfoNum]);
 			}
 		}
 	}
@@ -664,13 +664,13 @@ public class LibGraphics
 		{
 			return true;
 		}
-		if (anis.ani == null || nAniNum >= (int)anis.nTotalAniData)
+		if (anis.ani == null || nAniNum >= anis.nTotalAniData)
 		{
 			return true;
 		}
 		// The ticker is wrapped before drawing in case it was left past the end, for example by
 		// switching to a shorter animation.
-		if ((int)ticker.nTic >= (int)anis.ani[nAniNum].nTotalFrame)
+		if (ticker.nTic >= anis.ani[nAniNum].nTotalFrame)
 		{
 			ticker.nTic = 0;
 		}
@@ -678,18 +678,18 @@ public class LibGraphics
 		{
 			return !ticker.bStop;
 		}
-		this.drawAniOneFrame(anis, x, y, nAniNum, (int)ticker.nTic);
+		this.drawAniOneFrame(anis, x, y, nAniNum, ticker.nTic);
 		int nFrameDelay = 0;
 		if (this.nDelay == 0)
 		{
 			// With no global delay, nOption[9] of the frame is its hold count. With a global
 			// delay, a hold of 0 is raised to 1 before the global delay is added, so a frame of
 			// hold 0 with nDelay 2 waits 3.
-			nFrameDelay = anis.ani[nAniNum].frame[(int)ticker.nTic].nOption[9];
+			nFrameDelay = anis.ani[nAniNum].frame[ticker.nTic].nOption[9];
 		}
 		else
 		{
-			nFrameDelay = ((anis.ani[nAniNum].frame[(int)ticker.nTic].nOption[9] == 0) ? 1 : anis.ani[nAniNum].frame[(int)ticker.nTic].nOption[9]);
+			nFrameDelay = ((anis.ani[nAniNum].frame[ticker.nTic].nOption[9] == 0) ? 1 : anis.ani[nAniNum].frame[ticker.nTic].nOption[9]);
 			nFrameDelay += this.nDelay;
 		}
 		// A stopped ticker still draws its current frame but never advances.
@@ -702,7 +702,7 @@ public class LibGraphics
 		if (ticker.nDelay >= nFrameDelay)
 		{
 			ticker.nDelay = 0;
-			if ((int)ticker.nTic < (int)anis.ani[nAniNum].nTotalFrame - 1)
+			if (ticker.nTic < anis.ani[nAniNum].nTotalFrame - 1)
 			{
 				ticker.nTic += 1;
 				return false;
@@ -803,8 +803,8 @@ public class LibGraphics
 		// The anchor low nibble sets horizontal alignment: 1 means x is the right edge and 2 means
 		// x is the centre. The high nibble sets vertical alignment: 16 means y is the bottom and
 		// 32 means y is the middle. For 8 glyphs of width 20 with anchor 2, x moves left by 80.
-		x = (int)((float)x - this.GetHorAlign((float)nTotalW, nAnchor));
-		y = (int)((float)y - this.GetVerAlign((float)h, nAnchor));
+		x = (int)(x - this.GetHorAlign(nTotalW, nAnchor));
+		y = (int)(y - this.GetVerAlign(h, nAnchor));
 		int result = 0;
 		for (int i = 0; i < nLen; i++)
 		{
@@ -849,8 +849,8 @@ public class LibGraphics
 		x += w / 2;
 		y += h / 2;
 		int nTotalW = nLen * w;
-		x = (int)((float)x - this.GetHorAlign((float)nTotalW, nAnchor));
-		y = (int)((float)y - this.GetVerAlign((float)h, nAnchor));
+		x = (int)(x - this.GetHorAlign(nTotalW, nAnchor));
+		y = (int)(y - this.GetVerAlign(h, nAnchor));
 		int result = 0;
 		bool bPoint = false;
 		int nDecimals = 0;
@@ -897,8 +897,8 @@ public class LibGraphics
 		x += w / 2;
 		y += h / 2;
 		int nTotalW = nLen * w;
-		x = (int)((float)x - this.GetHorAlign((float)nTotalW, nAnchor));
-		y = (int)((float)y - this.GetVerAlign((float)h, nAnchor));
+		x = (int)(x - this.GetHorAlign(nTotalW, nAnchor));
+		y = (int)(y - this.GetVerAlign(h, nAnchor));
 		int result = 0;
 		for (int i = 0; i < nLen; i++)
 		{
@@ -922,19 +922,19 @@ public class LibGraphics
 		{
 			return -1;
 		}
-		if (nAniNum >= (int)anis.nTotalAniData)
+		if (nAniNum >= anis.nTotalAniData)
 		{
 			return -1;
 		}
-		if (nFrame >= (int)anis.ani[nAniNum].nTotalFrame)
+		if (nFrame >= anis.ani[nAniNum].nTotalFrame)
 		{
 			return -1;
 		}
-		if ((int)anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
+		if (anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
 		{
 			return -1;
 		}
-		return (int)anis.ani[nAniNum].frame[nFrame].areaInfo[index].x;
+		return anis.ani[nAniNum].frame[nFrame].areaInfo[index].x;
 	}
 
 	public virtual int getAreaY(LibGraphics.ANIMATIONINFO anis, int nAniNum, int nFrame, int index)
@@ -943,19 +943,19 @@ public class LibGraphics
 		{
 			return -1;
 		}
-		if (nAniNum >= (int)anis.nTotalAniData)
+		if (nAniNum >= anis.nTotalAniData)
 		{
 			return -1;
 		}
-		if (nFrame >= (int)anis.ani[nAniNum].nTotalFrame)
+		if (nFrame >= anis.ani[nAniNum].nTotalFrame)
 		{
 			return -1;
 		}
-		if ((int)anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
+		if (anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
 		{
 			return -1;
 		}
-		return (int)anis.ani[nAniNum].frame[nFrame].areaInfo[index].y;
+		return anis.ani[nAniNum].frame[nFrame].areaInfo[index].y;
 	}
 
 	public virtual int getAreaW(LibGraphics.ANIMATIONINFO anis, int nAniNum, int nFrame, int index)
@@ -964,19 +964,19 @@ public class LibGraphics
 		{
 			return -1;
 		}
-		if (nAniNum >= (int)anis.nTotalAniData)
+		if (nAniNum >= anis.nTotalAniData)
 		{
 			return -1;
 		}
-		if (nFrame >= (int)anis.ani[nAniNum].nTotalFrame)
+		if (nFrame >= anis.ani[nAniNum].nTotalFrame)
 		{
 			return -1;
 		}
-		if ((int)anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
+		if (anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
 		{
 			return -1;
 		}
-		return (int)(anis.ani[nAniNum].frame[nFrame].areaInfo[index].dx - anis.ani[nAniNum].frame[nFrame].areaInfo[index].x);
+		return anis.ani[nAniNum].frame[nFrame].areaInfo[index].dx - anis.ani[nAniNum].frame[nFrame].areaInfo[index].x;
 	}
 
 	public virtual int getAreaH(LibGraphics.ANIMATIONINFO anis, int nAniNum, int nFrame, int index)
@@ -985,19 +985,19 @@ public class LibGraphics
 		{
 			return -1;
 		}
-		if (nAniNum >= (int)anis.nTotalAniData)
+		if (nAniNum >= anis.nTotalAniData)
 		{
 			return -1;
 		}
-		if (nFrame >= (int)anis.ani[nAniNum].nTotalFrame)
+		if (nFrame >= anis.ani[nAniNum].nTotalFrame)
 		{
 			return -1;
 		}
-		if ((int)anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
+		if (anis.ani[nAniNum].frame[nFrame].nTotalAreaInfo <= index)
 		{
 			return -1;
 		}
-		return (int)(anis.ani[nAniNum].frame[nFrame].areaInfo[index].dy - anis.ani[nAniNum].frame[nFrame].areaInfo[index].y);
+		return anis.ani[nAniNum].frame[nFrame].areaInfo[index].dy - anis.ani[nAniNum].frame[nFrame].areaInfo[index].y;
 	}
 
 	public virtual void resetButton()
@@ -1014,10 +1014,10 @@ public class LibGraphics
 	{
 		// Hit rectangles are built in screen pixels: the frame's first area is offset by the draw
 		// position and scaled by the screen ratios. Only area 0 counts as the button.
-		int btnX = (int)((float)(x + this.getAreaX(anis, nAniIdx, nFrameIdx, 0)) * this.wRatio);
-		int btnY = (int)((float)(y + this.getAreaY(anis, nAniIdx, nFrameIdx, 0)) * this.hRatio);
-		int btnW = (int)((float)this.getAreaW(anis, nAniIdx, nFrameIdx, 0) * this.wRatio);
-		int btnH = (int)((float)this.getAreaH(anis, nAniIdx, nFrameIdx, 0) * this.hRatio);
+		int btnX = (int)((x + this.getAreaX(anis, nAniIdx, nFrameIdx, 0)) * this.wRatio);
+		int btnY = (int)((y + this.getAreaY(anis, nAniIdx, nFrameIdx, 0)) * this.hRatio);
+		int btnW = (int)(this.getAreaW(anis, nAniIdx, nFrameIdx, 0) * this.wRatio);
+		int btnH = (int)(this.getAreaH(anis, nAniIdx, nFrameIdx, 0) * this.hRatio);
 		if (this.bButtonHold)
 		{
 			this.drawAniOneFrame(anis, x, y, nAniIdx, nFrameIdx);
@@ -1057,10 +1057,10 @@ public class LibGraphics
 
 	public virtual bool drawButton(LibGraphics.ANIMATIONINFO anis, float x, float y, int nAniNum, int nFrameIdx, int nOverFrameIdx)
 	{
-		int btnX = (int)((float)(x + (float)this.getAreaX(anis, nAniNum, nFrameIdx, 0)) * this.wRatio);
-		int btnY = (int)((float)(y + (float)this.getAreaY(anis, nAniNum, nFrameIdx, 0)) * this.hRatio);
-		int btnW = (int)((float)this.getAreaW(anis, nAniNum, nFrameIdx, 0) * this.wRatio);
-		int btnH = (int)((float)this.getAreaH(anis, nAniNum, nFrameIdx, 0) * this.hRatio);
+		int btnX = (int)((float)(x + this.getAreaX(anis, nAniNum, nFrameIdx, 0)) * this.wRatio);
+		int btnY = (int)((float)(y + this.getAreaY(anis, nAniNum, nFrameIdx, 0)) * this.hRatio);
+		int btnW = (int)(this.getAreaW(anis, nAniNum, nFrameIdx, 0) * this.wRatio);
+		int btnH = (int)(this.getAreaH(anis, nAniNum, nFrameIdx, 0) * this.hRatio);
 		int touchCount = Input.touchCount;
 		if (touchCount != 0)
 		{
@@ -1069,10 +1069,10 @@ public class LibGraphics
 			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
 				float touchX = position.x;
-				float touchY = (float)Screen.height - position.y;
+				float touchY = Screen.height - position.y;
 				// The edges are exclusive, so a touch exactly on the border misses. Only the first
 				// touch is tested.
-				if (!(touchX <= (float)btnX) && !(touchX >= (float)(btnX + btnW)) && !(touchY <= (float)btnY) && !(touchY >= (float)(btnY + btnH)))
+				if (!(touchX <= btnX) && !(touchX >= btnX + btnW) && !(touchY <= btnY) && !(touchY >= btnY + btnH))
 				{
 					this.drawAniOneFrame(anis, (int)x, (int)y, nAniNum, nOverFrameIdx);
 					// Over the button the pressed frame is shown for every phase, but true comes
@@ -1121,7 +1121,7 @@ public class LibGraphics
 					// and starts at i-1. For a distance of 10 the sums pass 10 at i=5, giving
 					// speed 4 and travel 4+3+2+1=10. Any shortfall is walked off by single steps
 					// in getScrollPos.
-					this.nBackVelocity = (float)(i - 1) * -1f;
+					this.nBackVelocity = (i - 1) * -1f;
 					return;
 				}
 			}
@@ -1137,7 +1137,7 @@ public class LibGraphics
 				nSum += i;
 				if (nSum > nDist)
 				{
-					this.nBackVelocity = (float)(i - 1);
+					this.nBackVelocity = i - 1;
 					return;
 				}
 			}
@@ -1172,7 +1172,7 @@ public class LibGraphics
 		}
 		if (this.bScroll)
 		{
-			this.nScrollPos = (int)((float)this.nScrollNowPos + this.nScrollX);
+			this.nScrollPos = (int)(this.nScrollNowPos + this.nScrollX);
 			// While dragging, the position may overshoot either end by the edge length but no
 			// further. On release it snaps back to the true range.
 			if (this.nScrollPos >= this.nScrollStartPos + this.nScrollEdgeLen)
@@ -1203,7 +1203,7 @@ public class LibGraphics
 		}
 		if (this.bScrollBack)
 		{
-			this.nScrollPos = (int)((float)this.nScrollPos + this.nBackVelocity);
+			this.nScrollPos = (int)(this.nScrollPos + this.nBackVelocity);
 			if (this.nBackVelocity < 0f)
 			{
 				this.nBackVelocity += 1f;
@@ -1321,8 +1321,8 @@ public class LibGraphics
 		// Drag distance over touch time gives pixels per second, which is then divided by the
 		// configured velocity factor. A 300-unit drag over 0.5 s with factor 50 gives a per-frame
 		// speed of 12, which then decays by 1 each frame.
-		this.nVelocityX = (int)((float)(this.nScrollX / (float)nTouchMs) * 1000f / (float)this.nScrollVelocity);
-		this.nVelocityY = (int)((float)(this.nScrollY / (float)nTouchMs) * 1000f / (float)this.nScrollVelocity);
+		this.nVelocityX = (int)((float)(this.nScrollX / nTouchMs) * 1000f / this.nScrollVelocity);
+		this.nVelocityY = (int)((float)(this.nScrollY / nTouchMs) * 1000f / this.nScrollVelocity);
 		// Below 2 on both axes a release counts as a tap, not a fling, and the touch is left
 		// alone.
 		if (this.abs(this.nVelocityX) < 2 && this.abs(this.nVelocityY) < 2)
@@ -1394,7 +1394,7 @@ public class LibGraphics
 		for (int i = 0; i < this.nTotalButton; i++)
 		{
 			int nState = this.button[i].nState;
-			if (this.nTempTouchType != 0 && StdScLib.math.isCollision((int)Common.nTouch[0].x, (int)((float)Screen.height - Common.nTouch[0].y), this.button[i].x, this.button[i].y, this.button[i].w, this.button[i].h))
+			if (this.nTempTouchType != 0 && StdScLib.math.isCollision((int)Common.nTouch[0].x, (int)(Screen.height - Common.nTouch[0].y), this.button[i].x, this.button[i].y, this.button[i].w, this.button[i].h))
 			{
 				// Touch state 1 presses the button, 2 keeps it pressed while over it, and 3
 				// releases it and raises the execute flag. Leaving the area always clears the
