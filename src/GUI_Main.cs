@@ -490,7 +490,6 @@ public class GUI_Main : MonoBehaviour {
 	/// </summary>
 	public virtual bool GameStageData_CheckSave(GameStageData StageData, int nStar, int Score, float timeRecord, bool clear)
 	{
-		var bReturn = true;
 		var bSave = false;
 		
 		//별체크.
@@ -514,7 +513,7 @@ public class GUI_Main : MonoBehaviour {
 		}
 		
 		//클리어 체크.
-		if(StageData.clear == false && clear == bReturn)
+		if(StageData.clear == false && clear)
 		{
 			StageData.clear = clear;
 			bSave = true;
@@ -883,9 +882,8 @@ public class GUI_Main : MonoBehaviour {
 			if(GameValueModify.alpha <= 0)
 			{
 				bAlphaFleeState = true;
-				var fleAlp = 1;
 				var clr = GUI.color;
-				clr.a = fleAlp;
+				clr.a = 1;
 				GUI.color = clr;
 			}
 			else StdScLib.Fade_InOut_Proc();
@@ -999,9 +997,7 @@ public class GUI_Main : MonoBehaviour {
 	/// </summary>
 	public virtual void DrawGameOver()
 	{
-		var dispOffset = 100;
-		
-		dispOffset = Ui_StartPosY;
+		var dispOffset = Ui_StartPosY;
 		if(gameOverFadeState > 1)
 		{
 			GUI.DrawTexture(new Rect(0,0,StdScLib.grp.width,StdScLib.grp.height),StdScLib.grp.gid[StdScLib.grp.getGIDIdx("UI_Res/loading/")].img[3],ScaleMode.StretchToFill);
@@ -1076,9 +1072,8 @@ public class GUI_Main : MonoBehaviour {
 				GameValueModify.alpha = 0;
 				gameOverFadeState = 3;
 				
-				var flea = GameValueModify.alpha;
 				var clr = GUI.color;
-				clr.a = flea;
+				clr.a = GameValueModify.alpha;
 				GUI.color = clr;
 			}
 		}
@@ -1558,8 +1553,6 @@ public class GUI_Main : MonoBehaviour {
 	/// </summary>
 	public virtual void DrawGameUi()
 	{
-		var drawValTest = 100;
-		var bTrue = true;
 		var idx = 0;
 		var touchNumIdx = 0;
 		
@@ -1569,7 +1562,7 @@ public class GUI_Main : MonoBehaviour {
 		
 		// A gap of 100 or more gives rate 0 or below, and below 0 nothing is drawn. A gap of 30
 		// gives rate 70.
-		DrawChaseMonster((int)(drawValTest-back_GhostGapLen*100/100.0f));
+		DrawChaseMonster((int)(100-back_GhostGapLen*100/100.0f));
 		
 		StdScLib.grp.drawAniOneFrame(aniData,Ui_StartPosX,Ui_StartPosY,0,7);	//Pause Button
 		StdScLib.grp.drawNumberTime(progressTime_PosX,progressTime_PosY,gameProgressTime,0,aniData,1,PROGRESS_TIMENUM_IMG_W-1,0);
@@ -1635,7 +1628,7 @@ public class GUI_Main : MonoBehaviour {
 		{
 			// Slots sit 99 px apart, starting 248 px left of centre (slot 5 at +247), and 428 px
 			// below centre. The glow frame goes under the icon and its animation over it.
-			if(ItemSlotHelper[idx] == bTrue)	StdScLib.grp.drawAniOneFrame(aniData,Ui_StartPosX-248+idx*99,Ui_StartPosY+384+44,57,0);
+			if(ItemSlotHelper[idx])	StdScLib.grp.drawAniOneFrame(aniData,Ui_StartPosX-248+idx*99,Ui_StartPosY+384+44,57,0);
 			
 			if(GameValueModify.MyCostData.ItemSlot[idx] < 0) StdScLib.grp.drawButton(aniData, 43,  16,  16, Ui_StartPosX-248+idx*99,Ui_StartPosY+384+44,0,false);//addSlot
 			else if(GameValueModify.MyCostData.ItemSlot[idx] == 0) StdScLib.grp.drawButton(aniData,  0,  19,  19, -10, -10,0,false);//none
@@ -1645,7 +1638,7 @@ public class GUI_Main : MonoBehaviour {
 				// Item kind k uses button frames (k-1)*2 and (k-1)*2+1, e.g. kind 3 uses 4 and 5.
 				StdScLib.grp.drawButton(aniData, 43,  (GameValueModify.MyCostData.ItemSlot[idx]-1)*2,(GameValueModify.MyCostData.ItemSlot[idx]-1)*2+1, Ui_StartPosX-248+idx*99,Ui_StartPosY+384+44,0,false);//items
 			}
-			if(ItemSlotHelper[idx] == bTrue)	StdScLib.grp.drawAni(aniData,Ui_StartPosX-248+idx*99,Ui_StartPosY+384+44,56,ItemSlotAniTick[1]);
+			if(ItemSlotHelper[idx])	StdScLib.grp.drawAni(aniData,Ui_StartPosX-248+idx*99,Ui_StartPosY+384+44,56,ItemSlotAniTick[1]);
 			
 		}
 		
@@ -1725,9 +1718,8 @@ public class GUI_Main : MonoBehaviour {
 		}
 		
 		//전속력 몬스터 챠트 오른쪽.
-		var ghostMoveChartHeight = 0;	//Bottom offset.
+		var ghostMoveChartHeight = 150;	//Bottom offset.
 		var ghostMoveChartWidth = 69;
-		ghostMoveChartHeight = 150;
 		// Chart layout: background at y 639-150 = 489, track bottom at 960-150 = 810, 550 px of
 		// travel. These numbers do not follow the screen size.
 		var ghostMoveChartPosY = 639 - ghostMoveChartHeight;

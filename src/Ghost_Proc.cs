@@ -140,8 +140,7 @@ public class Ghost_Proc : MonoBehaviour {
 			// The ray points along the current direction code, so only the hallway directly ahead
 			// is read.
 			Vector3 raycastDir = new Vector3(); 
-			int layer_mask = 0; 
-			layer_mask = 1 << LayerMask.NameToLayer("Default");
+			int layer_mask = 1 << LayerMask.NameToLayer("Default");
 			
 			
 			switch(ghostDirState){ 

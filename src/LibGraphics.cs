@@ -785,14 +785,7 @@ public class LibGraphics
 		{
 			strMin = nMin.ToString();
 		}
-		string strTime = string.Concat(new string[]
-		{
-			strMin,
-			":",
-			strSec,
-			":",
-			strCentisec
-		});
+		string strTime = strMin + ":" + strSec + ":" + strCentisec;
 		this.debugString = strTime;
 		int nLen = strTime.Length;
 		// Every glyph is placed by its centre. The half-cell shift comes before the anchor offset,
@@ -1087,7 +1080,7 @@ public class LibGraphics
 
 	public virtual void setScroll(int nMenuCount, int nStartPos, int nMenuL, int nMenuOffSet, int nEdgeLen, int nScreenLen, int nType, int nVelocity, bool bHold)
 	{
-		this.nTempScrollPos = (this.nScrollNowPos = (this.nScrollPos = (this.nScrollStartPos = nStartPos)));
+		this.nTempScrollPos = this.nScrollNowPos = this.nScrollPos = this.nScrollStartPos = nStartPos;
 		// This is the travel from the first menu to the last: (L+O)*(count-1). Three menus of 100
 		// with 20 gaps give 240. Position decreases as later menus come into view, so the valid
 		// range is from start-len up to start.
@@ -1350,14 +1343,14 @@ public class LibGraphics
 
 	public virtual void resetScroll()
 	{
-		this.nScrollX = (this.nScrollY = 0f);
+		this.nScrollX = this.nScrollY = 0f;
 		this.bScrollBack = false;
 		this.bScroll = false;
 	}
 
 	public virtual void resetScrollVelocity()
 	{
-		this.nVelocityX = (this.nVelocityY = 0);
+		this.nVelocityX = this.nVelocityY = 0;
 	}
 
 	public virtual void resetTicker(LibGraphics.ANITICKER ticker)
@@ -1383,8 +1376,6 @@ public class LibGraphics
 
 	public virtual void getTouchButtonIdx()
 	{
-		bool flag = true;
-		int nTouchIdx = Common.EMPTY;
 		this.nTouchMenuIdx = Common.EMPTY;
 		if (this.bButtonHold)
 		{
@@ -1402,19 +1393,16 @@ public class LibGraphics
 				if (Common.nTouchState[0] == 1)
 				{
 					this.button[i].nState = 1;
-					nTouchIdx = i;
-					this.nTouchMenuIdx = nTouchIdx;
+					this.nTouchMenuIdx = i;
 				}
 				else if (Common.nTouchState[0] == 2)
 				{
-					nTouchIdx = i;
-					this.nTouchMenuIdx = nTouchIdx;
+					this.nTouchMenuIdx = i;
 				}
 				else if (Common.nTouchState[0] == 3)
 				{
 					this.button[i].nState = 0;
-					nTouchIdx = i;
-					this.nTouchMenuIdx = nTouchIdx;
+					this.nTouchMenuIdx = i;
 					this.bTouchMenuWork = true;
 				}
 			}
@@ -1429,7 +1417,7 @@ public class LibGraphics
 				this.resetTicker(this.button[i].aniTicker);
 			}
 		}
-		if (this.bTouchMenuWork == flag)
+		if (this.bTouchMenuWork)
 		{
 			// The execute flag stays up for the call that set it and the following one, then
 			// clears. getTouchExcuteIdx must be polled within that window.
@@ -1444,8 +1432,7 @@ public class LibGraphics
 
 	public virtual int getTouchExcuteIdx()
 	{
-		bool flag = true;
-		if (this.nTouchMenuIdx >= 0 && this.bTouchMenuWork == flag)
+		if (this.nTouchMenuIdx >= 0 && this.bTouchMenuWork)
 		{
 			return this.nTouchMenuIdx;
 		}

@@ -6,7 +6,7 @@ public class LibMath
     /// <summary>
     /// Edges are excluded: with rectX 10 and rectW 20, x 11 to 29 hits, while 10 and 30 miss.
     /// </summary>
-    public virtual bool isCollision(int x, int y, int rectX, int rectY, int rectW, int rectH) { return (x > rectX && x < rectX + rectW && y > rectY && y < rectY + rectH ) ? true : false; }
+    public virtual bool isCollision(int x, int y, int rectX, int rectY, int rectW, int rectH) { return x > rectX && x < rectX + rectW && y > rectY && y < rectY + rectH; }
 
 }//LibMath Class
 
