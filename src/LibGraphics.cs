@@ -215,7 +215,7 @@ public class LibGraphics
 				// holds no separate mode field for it.
 				if (aniInfo.effect[i].nEffGrade[2] != 0)
 				{
-					aniInfo.effect[i].nEff[2] = 5;
+					aniInfo.effect[i].nEff[2] = (int)LibGraphics.EFFECT.PIXEL_OP_ROTATE;
 				}
 				aniInfo.effect[i].nEff[3] = (nEffectBits >> 12 & 31);
 				aniInfo.effect[i].nEff[4] = (nEffectBits >> 10 & 3);
@@ -299,19 +299,19 @@ public class LibGraphics
 		int imgW = this.gid[nGroupIdx].img[nImgIdx].width;
 		int imgH = this.gid[nGroupIdx].img[nImgIdx].height;
 		int nFlip = eff.nEff[0];
-		if (nFlip == 1)
+		if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_H)
 		{
 			// A flip moves the origin to the far edge and negates the size, so the texture is
 			// drawn mirrored inside the same box.
 			x += imgW;
 			imgW *= -1;
 		}
-		else if (nFlip == 2)
+		else if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_V)
 		{
 			y += imgH;
 			imgH *= -1;
 		}
-		else if (nFlip == 3)
+		else if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_H_V)
 		{
 			x += imgW;
 			imgW *= -1;
@@ -320,7 +320,7 @@ public class LibGraphics
 		}
 		float fScale = 1f;
 		int nSize = eff.nEff[1];
-		if (nSize == 1)
+		if (nSize == (int)LibGraphics.EFFECT.PIXEL_OP_SIZE_EXPAND)
 		{
 			// Expand grows by 20% per grade and reduce shrinks by 10% per grade. Grade 3 gives
 			// 1.6x or 0.7x, and a reduce grade of 10 gives zero size.
@@ -328,7 +328,7 @@ public class LibGraphics
 			imgW = (int)(imgW * fScale);
 			imgH = (int)(imgH * fScale);
 		}
-		else if (nSize == 2)
+		else if (nSize == (int)LibGraphics.EFFECT.PIXEL_OP_SIZE_REDUCE)
 		{
 			fScale = 1f - eff.nEffGrade[1] * 0.1f;
 			imgW = (int)(imgW * fScale);
@@ -337,13 +337,13 @@ public class LibGraphics
 		int nAlpha = eff.nEff[4];
 		// Alpha mode 0 forces full opacity. Mode 1 gives 1 - grade*0.1, so grade 4 gives 0.6, and
 		// is reset to full afterwards so later draws are unaffected.
-		if (nAlpha == 0)
+		if (nAlpha == (int)LibGraphics.EFFECT.PIXEL_OP_NONE)
 		{
 			Color color = GUI.color;
 			color.a = 1f;
 			GUI.color = color;
 		}
-		else if (nAlpha == 1)
+		else if (nAlpha == (int)LibGraphics.EFFECT.PIXEL_OP_ALPHA)
 		{
 			float fAlpha = 1f - eff.nEffGrade[4] * 0.1f;
 			Color color2 = GUI.color;
@@ -355,7 +355,7 @@ public class LibGraphics
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
 		GUI.DrawTexture(new Rect(x, y, imgW, imgH), this.gid[nGroupIdx].img[nImgIdx]);
 		int nAlphaAfter = eff.nEff[4];
-		if (nAlphaAfter == 1)
+		if (nAlphaAfter == (int)LibGraphics.EFFECT.PIXEL_OP_ALPHA)
 		{
 			Color color3 = GUI.color;
 			color3.a = 1f;
@@ -388,17 +388,17 @@ public class LibGraphics
 		int imgW = this.img[idx].width;
 		int imgH = this.img[idx].height;
 		int nFlip = eff.nEff[0];
-		if (nFlip == 1)
+		if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_H)
 		{
 			x += imgW;
 			imgW *= -1;
 		}
-		else if (nFlip == 2)
+		else if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_V)
 		{
 			y += imgH;
 			imgH *= -1;
 		}
-		else if (nFlip == 3)
+		else if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_H_V)
 		{
 			x += imgW;
 			imgW *= -1;
@@ -407,13 +407,13 @@ public class LibGraphics
 		}
 		float fScale = 1f;
 		int nSize = eff.nEff[1];
-		if (nSize == 1)
+		if (nSize == (int)LibGraphics.EFFECT.PIXEL_OP_SIZE_EXPAND)
 		{
 			fScale = 1f + eff.nEffGrade[1] * 0.2f;
 			imgW = (int)(imgW * fScale);
 			imgH = (int)(imgH * fScale);
 		}
-		else if (nSize == 2)
+		else if (nSize == (int)LibGraphics.EFFECT.PIXEL_OP_SIZE_REDUCE)
 		{
 			fScale = 1f - eff.nEffGrade[1] * 0.1f;
 			imgW = (int)(imgW * fScale);
@@ -449,17 +449,17 @@ public class LibGraphics
 		int imgW = this.gid[nGroupIdx].img[nImgIdx].width;
 		int imgH = this.gid[nGroupIdx].img[nImgIdx].height;
 		int nFlip = eff.nEff[0];
-		if (nFlip == 1)
+		if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_H)
 		{
 			x += imgW;
 			imgW *= -1;
 		}
-		else if (nFlip == 2)
+		else if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_V)
 		{
 			y += imgH;
 			imgH *= -1;
 		}
-		else if (nFlip == 3)
+		else if (nFlip == (int)LibGraphics.EFFECT.PIXEL_OP_REVERSE_H_V)
 		{
 			x += imgW;
 			imgW *= -1;
@@ -468,13 +468,13 @@ public class LibGraphics
 		}
 		float fScale = 1f;
 		int nSize = eff.nEff[1];
-		if (nSize == 1)
+		if (nSize == (int)LibGraphics.EFFECT.PIXEL_OP_SIZE_EXPAND)
 		{
 			fScale = 1f + eff.nEffGrade[1] * 0.2f;
 			imgW = (int)(imgW * fScale);
 			imgH = (int)(imgH * fScale);
 		}
-		else if (nSize == 2)
+		else if (nSize == (int)LibGraphics.EFFECT.PIXEL_OP_SIZE_REDUCE)
 		{
 			fScale = 1f - eff.nEffGrade[1] * 0.1f;
 			imgW = (int)(imgW * fScale);
@@ -485,7 +485,7 @@ public class LibGraphics
 		// is then drawn offset inside the window so the kept part lines up with the unclipped
 		// image.
 		GUI.BeginGroup(new Rect(x, y, imgW, imgH));
-		if (dir == 0)
+		if (dir == (int)LibGraphics.CLIP_DIR.LEFT)
 		{
 			nLen = imgW * rate / 100;
 			clipX = 0;
@@ -495,7 +495,7 @@ public class LibGraphics
 			drawX = 0;
 			drawY = 0;
 		}
-		else if (dir == 1)
+		else if (dir == (int)LibGraphics.CLIP_DIR.RIGHT)
 		{
 			// Directions 1 and 3 keep the far end. With width 100 and rate 30, the window starts
 			// at 70 and the texture is drawn at -70, so the rightmost 30 show.
@@ -507,7 +507,7 @@ public class LibGraphics
 			drawX = -imgW + nLen;
 			drawY = 0;
 		}
-		else if (dir == 2)
+		else if (dir == (int)LibGraphics.CLIP_DIR.UP)
 		{
 			nLen = imgH * rate / 100;
 			clipX = 0;
@@ -517,7 +517,7 @@ public class LibGraphics
 			drawX = 0;
 			drawY = 0;
 		}
-		else if (dir == 3)
+		else if (dir == (int)LibGraphics.CLIP_DIR.DOWN)
 		{
 			nLen = imgH * rate / 100;
 			clipX = 0;
@@ -558,7 +558,7 @@ public class LibGraphics
 		int height = this.gid[nGroupIdx].img[nImgIdx].height;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(this.wRatio, this.hRatio, 1f));
 		GUI.BeginGroup(new Rect(x, y, width, height));
-		if (dir == 0)
+		if (dir == (int)LibGraphics.CLIP_DIR.LEFT)
 		{
 			nLen = width * rate / 100;
 			clipX = 0;
@@ -568,7 +568,7 @@ public class LibGraphics
 			drawX = 0;
 			drawY = 0;
 		}
-		else if (dir == 1)
+		else if (dir == (int)LibGraphics.CLIP_DIR.RIGHT)
 		{
 			nLen = width * rate / 100;
 			clipX = width - nLen;
@@ -578,7 +578,7 @@ public class LibGraphics
 			drawX = -width + nLen;
 			drawY = 0;
 		}
-		else if (dir == 2)
+		else if (dir == (int)LibGraphics.CLIP_DIR.UP)
 		{
 			nLen = height * rate / 100;
 			clipX = 0;
@@ -588,7 +588,7 @@ public class LibGraphics
 			drawX = 0;
 			drawY = 0;
 		}
-		else if (dir == 3)
+		else if (dir == (int)LibGraphics.CLIP_DIR.DOWN)
 		{
 			nLen = height * rate / 100;
 			clipX = 0;
@@ -621,11 +621,11 @@ public class LibGraphics
 			int nType = anis.ani[nAniNum].frame[nFrame].obj[i].nType;
 			// Plain image objects draw unmodified, and effect image objects draw with the effect
 			// selected by nInfoNum. Other object types are not drawn.
-			if (nType == 220)
+			if (nType == this.DRAW_IMG_ROW)
 			{
 				this.drawClip_ImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, dir, rate);
 			}
-			else if (nType == 254)
+			else if (nType == this.DRAW_IMG)
 			{
 				this.drawClip_ImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, anis.effect[anis.ani[nAniNum].frame[nFrame].obj[i].nInfoNum], dir, rate);
 			}
@@ -647,11 +647,11 @@ public class LibGraphics
 			int objX = x + anis.ani[nAniNum].frame[nFrame].obj[i].x;
 			int objY = y + anis.ani[nAniNum].frame[nFrame].obj[i].y;
 			int nType = anis.ani[nAniNum].frame[nFrame].obj[i].nType;
-			if (nType == 220)
+			if (nType == this.DRAW_IMG_ROW)
 			{
 				this.drawImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY);
 			}
-			else if (nType == 254)
+			else if (nType == this.DRAW_IMG)
 			{
 				this.drawImageGID(anis.nGroupIdx[anis.ani[nAniNum].frame[nFrame].obj[i].nImageGroupIdx], anis.ani[nAniNum].frame[nFrame].obj[i].nImageNum, objX, objY, anis.effect[anis.ani[nAniNum].frame[nFrame].obj[i].nInfoNum]);
 			}
