@@ -382,31 +382,31 @@ public class GUI_Main : MonoBehaviour {
 			// Timers count down by frame time and are clamped at 0 instead of going negative. When
 			// the booster expires its speed-up is also dropped, and when the clover expires its
 			// count is too.
-			var nTimeDivNum = Time.deltaTime;
+			var dTime = Time.deltaTime;
 			
-			if(gasMask_AniTimeLeft > 0) gasMask_AniTimeLeft -= nTimeDivNum;
+			if(gasMask_AniTimeLeft > 0) gasMask_AniTimeLeft -= dTime;
 			else gasMask_AniTimeLeft = 0;
-			if(spike_AniTimeLeft > 0)	spike_AniTimeLeft -= nTimeDivNum;
+			if(spike_AniTimeLeft > 0)	spike_AniTimeLeft -= dTime;
 			else spike_AniTimeLeft = 0;
-			if(shield_AniTimeLeft > 0)	shield_AniTimeLeft -= nTimeDivNum;
+			if(shield_AniTimeLeft > 0)	shield_AniTimeLeft -= dTime;
 			else shield_AniTimeLeft = 0;
-			if(ItemBooster_TimeLeft > 0)	ItemBooster_TimeLeft -= nTimeDivNum;
+			if(ItemBooster_TimeLeft > 0)	ItemBooster_TimeLeft -= dTime;
 			else{
 				ItemBooster_SpeedUpVal = 0;
 				ItemBooster_TimeLeft = 0;
 			}
-			if(Clover_TimeLeft > 0)	Clover_TimeLeft -= nTimeDivNum;
+			if(Clover_TimeLeft > 0)	Clover_TimeLeft -= dTime;
 			else{
 				Clover_TimeLeft = 0;
 				Clover_CountLeft = 0;
 			}
-			if(Clover_GhostFrozenTime > 0)	Clover_GhostFrozenTime -= nTimeDivNum;
+			if(Clover_GhostFrozenTime > 0)	Clover_GhostFrozenTime -= dTime;
 			else Clover_GhostFrozenTime = 0;
 			
-			if(Clover_AniTimeLeft > 0)	Clover_AniTimeLeft -= nTimeDivNum;
+			if(Clover_AniTimeLeft > 0)	Clover_AniTimeLeft -= dTime;
 			else Clover_AniTimeLeft = 0;
 			
-			if(Lightning_TimeLeft > 0)	Lightning_TimeLeft -= nTimeDivNum;
+			if(Lightning_TimeLeft > 0)	Lightning_TimeLeft -= dTime;
 			else Lightning_TimeLeft = 0;
 			
 			// Refreshes the six slot glow flags every frame. Kind 1 glows while Gas_TimeLeft runs,
@@ -552,7 +552,7 @@ public class GUI_Main : MonoBehaviour {
 	{
 		// Yaw is truncated to an int, and only exactly 0, 90, 180 or 270 selects a move axis. Any
 		// other angle still counts toward the walk length but leaves the transform in place.
-		var camRotDivNum = (int)mainCamera.transform.eulerAngles.y;
+		var camRotY = (int)mainCamera.transform.eulerAngles.y;
 		var moveSpeed = 0.1f;
 		
 		if(mainCharSequenceNum == 0)
@@ -570,7 +570,7 @@ public class GUI_Main : MonoBehaviour {
 			{
 				mainCharCurrMove += moveSpeed;
 				
-				switch(camRotDivNum)
+				switch(camRotY)
 				{
 					case 0 : 
 					{

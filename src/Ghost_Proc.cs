@@ -43,7 +43,7 @@ public class Ghost_Proc : MonoBehaviour {
 
 	public virtual void Update(){
 		float dTime = Time.deltaTime; 
-		float tempMoveLen=0; float t_Degree = 0; float xPos=0;
+		float tempMoveLen=0; float t_Degree = 0; float yPos=0;
 		// The ghost moves only in play states 2 and 4 and while it is visible.
 		if((GameValueModify.GamePlayState == 4 || GameValueModify.GamePlayState == 2) && renderer.enabled ){
 			ghostProgressTime += dTime;
@@ -257,9 +257,9 @@ public class Ghost_Proc : MonoBehaviour {
 
 			// The whole step is added to y, so the ghost bobs between two heights rather than
 			// drifting up or down.
-			xPos = transform.position.y + (HighLowOffset); 
+			yPos = transform.position.y + (HighLowOffset); 
 			tempPos = transform.position; 
-			tempPos.y = xPos; 
+			tempPos.y = yPos; 
 			transform.position = tempPos;
 
 		}
@@ -269,40 +269,40 @@ public class Ghost_Proc : MonoBehaviour {
 	
 	public virtual float GetTickGhostMoveLen(int GhostType, float dTime){
 		float tempLen = 0;
-		float timeArg = 0;
+		float maxSpeed = 0;
 		float tempSum = 0;
-		float defaultPlusArg = 0;
+		float baseSpeed = 0;
 		switch(GhostType){
 		case 0: 
 			// Speed in units per second: 1.2 × elapsed time plus 45, capped at 100. For example,
 			// after 10 s the speed is 12 + 45 = 57, and from about 45.8 s on it stays at 100.
 			tempSum = ghostProgressTime*1.1f + ghostProgressTime/10; 
-			defaultPlusArg = 45; 
-			timeArg = 100; 
+			baseSpeed = 45; 
+			maxSpeed = 100; 
 
 
 
 			break;
 		case 1: 
 			tempSum = ghostProgressTime*0.8f + ghostProgressTime/5; 
-			defaultPlusArg = 40; 
-			timeArg = 80; 
+			baseSpeed = 40; 
+			maxSpeed = 80; 
 			break;
 		case 2: 
 			tempSum = ghostProgressTime*0.6f + ghostProgressTime/3; 
-			defaultPlusArg = 40; 
-			timeArg = 110; 
+			baseSpeed = 40; 
+			maxSpeed = 110; 
 			break;
 		case 3: 
 			tempSum = ghostProgressTime*0.8f + ghostProgressTime/4; 
-			defaultPlusArg = 55; 
-			timeArg = 90; 
+			baseSpeed = 55; 
+			maxSpeed = 90; 
 			break;
 		}
 		
 
-		tempSum = tempSum + defaultPlusArg;
-		if(tempSum > timeArg) tempSum = timeArg;
+		tempSum = tempSum + baseSpeed;
+		if(tempSum > maxSpeed) tempSum = maxSpeed;
 		
 		tempLen = tempSum * dTime;
 

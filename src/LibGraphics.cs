@@ -1421,11 +1421,11 @@ public class LibGraphics
 		{
 			// The execute flag stays up for the call that set it and the following one, then
 			// clears. getTouchExcuteIdx must be polled within that window.
-			this.bTouchMenuWorkDelayCnt++;
-			if (this.bTouchMenuWorkDelayCnt > 1)
+			this.nTouchMenuWorkDelayCnt++;
+			if (this.nTouchMenuWorkDelayCnt > 1)
 			{
 				this.bTouchMenuWork = false;
-				this.bTouchMenuWorkDelayCnt = 0;
+				this.nTouchMenuWorkDelayCnt = 0;
 			}
 		}
 	}
@@ -1526,7 +1526,7 @@ public class LibGraphics
 
 	public bool bTouchMenuWork;
 
-	public int bTouchMenuWorkDelayCnt;
+	public int nTouchMenuWorkDelayCnt;
 
 	public int nTempTouchType;
 
